@@ -53,4 +53,115 @@ public class JogoTestes
 		Cenas.Joga("jump");
 		Assert.Equal("Menu Principal", Application.loadedLevelName);
 	}
+
+	static Matriz Mapa => (Matriz)GameObject.Find("Mapa").GetComponent("Matriz");
+
+	static int Casa(Matriz m, int x, int z) => m.c[x * m.Altura + z];
+
+	static Vector3 Centro(int x, int z, float y) => new Vector3(5 * x - 70, y, 5 * z - 46.5f);
+
+	static bool Chama(int x, int z) => GameObject.scene.Any(g => g.name == "Explosao(Clone)" && g.transform.position == Centro(x, z, 10));
+
+	static int Bombas => GameObject.scene.Count(g => g.GetComponent("BombaExplode") != null);
+
+	[Fact]
+	public void MatrizMontaPilaresEsconderijosE161Blocos()
+	{
+		Cenas.Inicia("Jogo");
+		var m = Mapa;
+		int blocos = 0;
+		for (int x = 0; x < m.Largura; x++)
+		{
+			for (int z = 0; z < m.Altura; z++)
+			{
+				Assert.True(x % 2 == 0 || z % 2 == 0 || Casa(m, x, z) == 1);
+				if (Casa(m, x, z) == 2)
+				{
+					var bloco = m.Objetos[x * m.Altura + z];
+					Assert.StartsWith("Obstaculo", bloco.name);
+					Assert.Same(m.transform, bloco.transform.parent);
+					Assert.Equal(Centro(x, z, 0), bloco.transform.position);
+					Assert.Contains(bloco, GameObject.scene);
+					blocos++;
+				}
+			}
+		}
+		Assert.Equal(161, blocos);
+		Assert.Equal(new[] { -1, -1, -1 }, new[] { Casa(m, 0, 18), Casa(m, 1, 18), Casa(m, 0, 17) });
+	}
+
+	[Fact]
+	public void PlacarMostraVidasPontosETempo()
+	{
+		Cenas.Inicia("Jogo");
+		Cenas.Joga("wait", 50);
+		var textos = new[] { "texto_vidas", "texto_pontos", "texto_tempo" }.Select(t => GameObject.Find(t).guiText.text);
+		Assert.Equal(new[] { "Vidas: 1", "Pontos: 0", "Tempo: 2:59" }, textos);
+	}
+
+	[Fact]
+	public void FimDoTempoCarregaGameOver()
+	{
+		Cenas.Inicia("Jogo");
+		Mapa.Minutos = 0;
+		Mapa.Segundos = 0.01f;
+		Cenas.Joga("wait");
+		Assert.Equal("GameOver", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void PuloPoeBombaNaCasaDoJogadorAteOLimite()
+	{
+		Cenas.Inicia("Jogo");
+		var m = Mapa;
+		Cenas.Joga("jump");
+		Assert.Equal((3, 1, 1), (Casa(m, 0, 18), m.BombasAtivas, Bombas));
+		Cenas.Joga("down", 17);
+		Cenas.Joga("jump");
+		Cenas.Joga("jump");
+		Assert.Equal((3, 2, 2), (Casa(m, 0, 17), m.BombasAtivas, Bombas));
+	}
+
+	// Puts the player on the free cell left of a block and drops a bomb there; returns the block's cell.
+	static (int, int) BombaJuntoAUmBloco(Matriz m)
+	{
+		var (x, z) = (from i in Enumerable.Range(1, m.Largura - 1) from k in Enumerable.Range(0, m.Altura)
+			where Casa(m, i, k) == 2 && Casa(m, i - 1, k) == 0 select (i, k)).First();
+		GameObject.Find("Jogador").transform.position = Centro(x - 1, z, 0);
+		Cenas.Joga("jump");
+		return (x, z);
+	}
+
+	[Fact]
+	public void ExplosaoDestroiOBlocoNoAlcanceEParaNele()
+	{
+		Cenas.Inicia("Jogo");
+		var m = Mapa;
+		m.Items = 0;
+		var antes = (int[])m.c.Clone();
+		var (x, z) = BombaJuntoAUmBloco(m);
+		var bloco = m.Objetos[x * m.Altura + z];
+		Cenas.Joga("wait", 255);
+		Assert.Equal(0, Casa(m, x, z));
+		Assert.DoesNotContain(bloco, GameObject.scene);
+		Assert.True(Chama(x, z));
+		Assert.False(Chama(x + 1, z));
+		Assert.Equal(30 * antes.Where((c, i) => c == 2 && m.c[i] == 0).Count(), m.Pontos);
+	}
+
+	[Fact]
+	public void ExplosaoParaNoPilarENaBordaEDetonaOutraBomba()
+	{
+		Cenas.Inicia("Jogo");
+		var m = Mapa;
+		Cenas.Joga("jump");
+		Cenas.Joga("down", 17);
+		Cenas.Joga("jump");
+		// The first bomb goes off; the second, in its reach, 11 frames before its own time.
+		Cenas.Joga("wait", 240);
+		Assert.Equal((0, 0, 0, 0), (Bombas, m.BombasAtivas, Casa(m, 0, 18), Casa(m, 0, 17)));
+		Assert.True(Chama(1, 18) && Chama(0, 16));
+		Assert.False(Chama(1, 17) || Chama(2, 17));
+		Assert.DoesNotContain(GameObject.scene, g => g.name == "Explosao(Clone)" && (g.transform.position.x < -70 || g.transform.position.z > 43.5f));
+	}
 }

@@ -62,6 +62,8 @@ public class Matriz : MonoBehaviour
 		texto_vidas = ((GameObject)(GameObject.Find(@"texto_vidas")));
 		texto_pontos = ((GameObject)(GameObject.Find(@"texto_pontos")));
 		texto_tempo = ((GameObject)(GameObject.Find(@"texto_tempo")));
+		c = new int[Largura * Altura];
+		Objetos = new GameObject[Largura * Altura];
 		int coluna = 0;
 		int linha = 0;
 		for (coluna = 0; coluna < Largura; ++coluna) 
