@@ -164,4 +164,37 @@ public class JogoTestes
 		Assert.False(Chama(1, 17) || Chama(2, 17));
 		Assert.DoesNotContain(GameObject.scene, g => g.name == "Explosao(Clone)" && (g.transform.position.x < -70 || g.transform.position.z > 43.5f));
 	}
+
+	[Fact]
+	public void BlocoDestruidoComMenosDe30ObstaculosDeixaOQueijo()
+	{
+		Cenas.Inicia("Jogo");
+		var m = Mapa;
+		m.Obstaculos = 10;
+		var (x, z) = BombaJuntoAUmBloco(m);
+		Cenas.Joga("wait", 255);
+		Assert.Contains(GameObject.scene, g => g.name == "BonusQ" && g.transform.position == Centro(x, z, 10));
+	}
+
+	// Places the bonus just below the player, who walks into it.
+	static void Pega(GameObject prefab, string nome)
+	{
+		var perto = GameObject.Find("Jogador").transform.position + new Vector3(0, 10, -2);
+		UnityEngine.Object.Instantiate(prefab, perto, Quaternion.identity).name = nome;
+		Cenas.Joga("down");
+		Assert.Null(GameObject.Find(nome));
+	}
+
+	[Fact]
+	public void JogadorPegaOsBonusEOQueijoVence()
+	{
+		Cenas.Inicia("Jogo");
+		var m = Mapa;
+		Pega(m.BonusF, "BonusF");
+		Assert.Equal((100, 3, 2), (m.Pontos, m.Forca, m.Bomba));
+		Pega(m.BonusB, "BonusB");
+		Assert.Equal((250, 3, 3), (m.Pontos, m.Forca, m.Bomba));
+		Pega(m.BonusQ, "BonusQ");
+		Assert.Equal((750, 4, "Venceu"), (m.Pontos, m.Forca, Application.loadedLevelName));
+	}
 }

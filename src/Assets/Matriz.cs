@@ -203,7 +203,7 @@ public class Matriz : MonoBehaviour
 			Obstaculos = 0;
 			GameObject ob = null;
 			ob = ((GameObject)(UnityEngine.Object.Instantiate(BonusQ, pos, rot)));
-			ob.name = @"Queijo";
+			ob.name = @"BonusQ";
 			OcupaPosicao(X, Z, 7, ob);
 		}
 		if (!(UnityEngine.Random.value <= 0.93f) && Items > 0) 
