@@ -27,23 +27,23 @@ public class Movimentacao : MonoBehaviour
 
     public void Update()
     {
-    	if(Input.GetAxis("Vertical") <= 0) {
+    	if(Input.GetAxis("Vertical") < 0) {
     		var euler = RotacaoObject.transform.eulerAngles;
     		euler.y = 180;
     		RotacaoObject.transform.eulerAngles = euler;
     	}
-    	if(Input.GetAxis("Vertical") >= 0) {
+    	if(Input.GetAxis("Vertical") > 0) {
     		var euler = RotacaoObject.transform.eulerAngles;
     		euler.y = 0;
     		RotacaoObject.transform.eulerAngles = euler;
     	}
     	
-    	if(Input.GetAxis("Horizontal") <= 0) {
+    	if(Input.GetAxis("Horizontal") < 0) {
     		var euler = RotacaoObject.transform.eulerAngles;
     		euler.y = 270;
     		RotacaoObject.transform.eulerAngles = euler;
     	}
-    	if(Input.GetAxis("Horizontal") >= 0) {
+    	if(Input.GetAxis("Horizontal") > 0) {
     		var euler = RotacaoObject.transform.eulerAngles;
     		euler.y = 90;
     		RotacaoObject.transform.eulerAngles = euler;

@@ -197,4 +197,21 @@ public class JogoTestes
 		Pega(m.BonusQ, "BonusQ");
 		Assert.Equal((750, 4, "Venceu"), (m.Pontos, m.Forca, Application.loadedLevelName));
 	}
+
+	[Fact]
+	public void JogadorAndaEViraParaOndeVai()
+	{
+		Cenas.Inicia("Jogo");
+		var jogador = GameObject.Find("Jogador").transform;
+		var rotacao = jogador.Find("Rotacao");
+		foreach (var (tecla, dx, dz, angulo) in new[] { ("down", 0, -1, 180), ("right", 1, 0, 90), ("up", 0, 1, 0), ("left", -1, 0, 270) })
+		{
+			var antes = jogador.position;
+			Cenas.Joga(tecla);
+			var passo = jogador.position + antes * -1;
+			Assert.Equal((dx, dz, angulo), (MathF.Sign(passo.x), MathF.Sign(passo.z), (int)rotacao.eulerAngles.y));
+			Cenas.Joga("wait");
+			Assert.Equal(angulo, rotacao.eulerAngles.y);
+		}
+	}
 }
