@@ -95,7 +95,7 @@ namespace UnityEngine
 	{
 		public Vector3 position;
 		public Vector3 eulerAngles;
-		public List<Transform> children = new();
+		List<Transform> children = new();
 		Transform parentTransform;
 
 		public Quaternion rotation { get => new Quaternion(eulerAngles); set => eulerAngles = value.eulerAngles; }
