@@ -1,5 +1,5 @@
-// The host's part of the game: the four scenes as Unity's editor held them (prefabs and art are blank
-// placeholders), and frames played from typed input: up, down, left, right, jump or wait, then a frame count.
+// The host's part of the game: it builds the four scenes (prefabs and art are blank placeholders)
+// and plays frames from typed input: up, down, left, right, jump or wait, then a frame count.
 using UnityEngine;
 
 Cenas.Inicia("Menu Principal");

@@ -89,6 +89,9 @@ namespace UnityEngine
 	public class MonoBehaviour : Component
 	{
 		internal bool started;
+
+		// Calls the script's method of that name, when it has one, as the engine calls Start, Update and the hits.
+		internal object Call(string name, params object[] args) => GetType().GetMethod(name)?.Invoke(this, args);
 	}
 
 	public class Transform : Component
@@ -163,7 +166,7 @@ namespace UnityEngine
 				}
 				foreach (var script in gameObject.components.OfType<MonoBehaviour>())
 				{
-					script.GetType().GetMethod("OnControllerColliderHit")?.Invoke(script, new object[] { new ControllerColliderHit { gameObject = other } });
+					script.Call("OnControllerColliderHit", new ControllerColliderHit { gameObject = other });
 				}
 			}
 		}
@@ -240,11 +243,11 @@ namespace UnityEngine
 			foreach (var script in scripts.Where(s => !s.started).ToList())
 			{
 				script.started = true;
-				Run(() => script.GetType().GetMethod("Start")?.Invoke(script, null));
+				Run(() => script.Call("Start"));
 			}
 			foreach (var script in scripts.Where(s => s.started).ToList())
 			{
-				Run(() => script.GetType().GetMethod("Update")?.Invoke(script, null));
+				Run(() => script.Call("Update"));
 			}
 			foreach (var r in due)
 			{
