@@ -56,8 +56,6 @@ public class JogoTestes
 
 	static Matriz Mapa => (Matriz)GameObject.Find("Mapa").GetComponent("Matriz");
 
-	static int Casa(Matriz m, int x, int z) => m.c[x * m.Altura + z];
-
 	static Vector3 Centro(int x, int z, float y) => new Vector3(5 * x - 70, y, 5 * z - 46.5f);
 
 	static bool Chama(int x, int z) => GameObject.scene.Any(g => g.name == "Explosao(Clone)" && g.transform.position == Centro(x, z, 10));
@@ -74,10 +72,10 @@ public class JogoTestes
 		{
 			for (int z = 0; z < m.Altura; z++)
 			{
-				Assert.True(x % 2 == 0 || z % 2 == 0 || Casa(m, x, z) == 1);
-				if (Casa(m, x, z) == 2)
+				Assert.True(x % 2 == 0 || z % 2 == 0 || m.RetornaPosicao(x, z) == 1);
+				if (m.RetornaPosicao(x, z) == 2)
 				{
-					var bloco = m.Objetos[x * m.Altura + z];
+					var bloco = m.RetornaObjeto(x, z);
 					Assert.StartsWith("Obstaculo", bloco.name);
 					Assert.Same(m.transform, bloco.transform.parent);
 					Assert.Equal(Centro(x, z, 0), bloco.transform.position);
@@ -87,7 +85,7 @@ public class JogoTestes
 			}
 		}
 		Assert.Equal(161, blocos);
-		Assert.Equal(new[] { -1, -1, -1 }, new[] { Casa(m, 0, 18), Casa(m, 1, 18), Casa(m, 0, 17) });
+		Assert.Equal(new[] { -1, -1, -1 }, new[] { m.RetornaPosicao(0, 18), m.RetornaPosicao(1, 18), m.RetornaPosicao(0, 17) });
 	}
 
 	[Fact]
@@ -115,18 +113,18 @@ public class JogoTestes
 		Cenas.Inicia("Jogo");
 		var m = Mapa;
 		Cenas.Joga("jump");
-		Assert.Equal((3, 1, 1), (Casa(m, 0, 18), m.BombasAtivas, Bombas));
+		Assert.Equal((3, 1, 1), (m.RetornaPosicao(0, 18), m.BombasAtivas, Bombas));
 		Cenas.Joga("down", 17);
 		Cenas.Joga("jump");
 		Cenas.Joga("jump");
-		Assert.Equal((3, 2, 2), (Casa(m, 0, 17), m.BombasAtivas, Bombas));
+		Assert.Equal((3, 2, 2), (m.RetornaPosicao(0, 17), m.BombasAtivas, Bombas));
 	}
 
 	// Puts the player on the free cell left of a block and drops a bomb there; returns the block's cell.
 	static (int, int) BombaJuntoAUmBloco(Matriz m)
 	{
 		var (x, z) = (from i in Enumerable.Range(1, m.Largura - 1) from k in Enumerable.Range(0, m.Altura)
-			where Casa(m, i, k) == 2 && Casa(m, i - 1, k) == 0 select (i, k)).First();
+			where m.RetornaPosicao(i, k) == 2 && m.RetornaPosicao(i - 1, k) == 0 select (i, k)).First();
 		GameObject.Find("Jogador").transform.position = Centro(x - 1, z, 0);
 		Cenas.Joga("jump");
 		return (x, z);
@@ -140,9 +138,9 @@ public class JogoTestes
 		m.Items = 0;
 		var antes = (int[])m.c.Clone();
 		var (x, z) = BombaJuntoAUmBloco(m);
-		var bloco = m.Objetos[x * m.Altura + z];
+		var bloco = m.RetornaObjeto(x, z);
 		Cenas.Joga("wait", 255);
-		Assert.Equal(0, Casa(m, x, z));
+		Assert.Equal(0, m.RetornaPosicao(x, z));
 		Assert.DoesNotContain(bloco, GameObject.scene);
 		Assert.True(Chama(x, z));
 		Assert.False(Chama(x + 1, z));
@@ -159,7 +157,7 @@ public class JogoTestes
 		Cenas.Joga("jump");
 		// The first bomb goes off; the second, in its reach, 11 frames before its own time.
 		Cenas.Joga("wait", 240);
-		Assert.Equal((0, 0, 0, 0), (Bombas, m.BombasAtivas, Casa(m, 0, 18), Casa(m, 0, 17)));
+		Assert.Equal((0, 0, 0, 0), (Bombas, m.BombasAtivas, m.RetornaPosicao(0, 18), m.RetornaPosicao(0, 17)));
 		Assert.True(Chama(1, 18) && Chama(0, 16));
 		Assert.False(Chama(1, 17) || Chama(2, 17));
 		Assert.DoesNotContain(GameObject.scene, g => g.name == "Explosao(Clone)" && (g.transform.position.x < -70 || g.transform.position.z > 43.5f));
