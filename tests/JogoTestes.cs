@@ -169,9 +169,14 @@ public class JogoTestes
 		Cenas.Inicia("Jogo");
 		var m = Mapa;
 		m.Obstaculos = 10;
+		m.Items = 0;
+		var antes = (int[])m.c.Clone();
 		var (x, z) = BombaJuntoAUmBloco(m);
 		Cenas.Joga("wait", 255);
 		Assert.Contains(GameObject.scene, g => g.name == "BonusQ" && g.transform.position == Centro(x, z, 10));
+		// The cheese keeps its cell, and its block counts once.
+		Assert.Equal((7, "BonusQ"), (m.RetornaPosicao(x, z), m.RetornaObjeto(x, z)?.name));
+		Assert.Equal(30 * antes.Where((c, i) => c == 2 && m.c[i] != 2).Count(), m.Pontos);
 	}
 
 	// Places the bonus just below the player, who walks into it.

@@ -135,10 +135,7 @@ public class Matriz : MonoBehaviour
 		{
 			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(@"Posicao: ", X * Altura + Z), @" Tipo :"), valor));
 		}
-		if (c[X * Altura + Z] == 2) 
-		{
-			VerificaItem(X, Z);
-		}
+		int anterior = c[X * Altura + Z];
 		if (c[X * Altura + Z] == 3) 
 		{
 			BombasAtivas--;
@@ -149,6 +146,10 @@ public class Matriz : MonoBehaviour
 		{
 			BombasAtivas++;
 		}
+		if (anterior == 2) 
+		{
+			VerificaItem(X, Z);
+		}
 	}
 	
 
@@ -158,10 +159,7 @@ public class Matriz : MonoBehaviour
 		{
 			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(@"Posicao: ", X * Altura + Z), @" Tipo :"), valor));
 		}
-		if (c[X * Altura + Z] == 2) 
-		{
-			VerificaItem(X, Z);
-		}
+		int anterior = c[X * Altura + Z];
 		if (c[X * Altura + Z] == 3) 
 		{
 			BombasAtivas--;
@@ -171,6 +169,10 @@ public class Matriz : MonoBehaviour
 		if (valor == 3) 
 		{
 			BombasAtivas++;
+		}
+		if (anterior == 2) 
+		{
+			VerificaItem(X, Z);
 		}
 	}
 	
@@ -197,7 +199,7 @@ public class Matriz : MonoBehaviour
 		pos.x = X * 5 - 70;
 		pos.z = (Z * 5 - 45) - 1.5f;
 		Quaternion rot;
-		rot = default(UnityEngine.Quaternion);
+		rot = UnityEngine.Quaternion.identity;
 		if (Obstaculos < 30 && Obstaculos > 0) 
 		{
 			Obstaculos = 0;
