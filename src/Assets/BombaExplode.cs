@@ -25,8 +25,8 @@ public class BombaExplode : MonoBehaviour
 
 	public virtual void Start()
 	{
-		Mapa = ((GameObject)(GameObject.Find(@"Mapa")));
-		Script = ((Component)(Mapa.GetComponent(@"Matriz")));
+		Mapa = GameObject.Find(@"Mapa");
+		Script = Mapa.GetComponent(@"Matriz");
 	}
 	
 

@@ -59,9 +59,9 @@ public class Matriz : MonoBehaviour
 
 	public virtual void Start()
 	{
-		texto_vidas = ((GameObject)(GameObject.Find(@"texto_vidas")));
-		texto_pontos = ((GameObject)(GameObject.Find(@"texto_pontos")));
-		texto_tempo = ((GameObject)(GameObject.Find(@"texto_tempo")));
+		texto_vidas = GameObject.Find(@"texto_vidas");
+		texto_pontos = GameObject.Find(@"texto_pontos");
+		texto_tempo = GameObject.Find(@"texto_tempo");
 		c = new int[Largura * Altura];
 		Objetos = new GameObject[Largura * Altura];
 		int coluna = 0;

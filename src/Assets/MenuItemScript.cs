@@ -8,12 +8,12 @@ public class MenuItemScript : MonoBehaviour
 
 	public  MenuItemScript()
 	{
-		branco = new UnityEngine.Color(((float)(1)), ((float)(1)), ((float)(1)), ((float)(1)));
-		preto = new UnityEngine.Color(((float)(0)), ((float)(0)), ((float)(0)), ((float)(1)));
+		branco = new UnityEngine.Color(1, 1, 1, 1);
+		preto = new UnityEngine.Color(0, 0, 0, 1);
 	}
 	public virtual void Start()
 	{
-		((Component)(((Component)(gameObject.transform.Find(@"New Text"))))).gameObject.renderer.material.SetColor(@"_Color", preto);
+		gameObject.transform.Find(@"New Text").gameObject.renderer.material.SetColor(@"_Color", preto);
 	}
 	
 
@@ -21,12 +21,12 @@ public class MenuItemScript : MonoBehaviour
 	{
 		if (on) 
 		{
-			((Component)(((Component)(gameObject.transform.Find(@"New Text"))))).gameObject.renderer.material.SetColor(@"_Color", branco);
+			gameObject.transform.Find(@"New Text").gameObject.renderer.material.SetColor(@"_Color", branco);
 		}
 		else 
 		{
 			Debug.Log(@"1");
-			((Component)(((Component)(gameObject.transform.Find(@"New Text"))))).gameObject.renderer.material.SetColor(@"_Color", preto);
+			gameObject.transform.Find(@"New Text").gameObject.renderer.material.SetColor(@"_Color", preto);
 		}
 	}
 }
