@@ -54,8 +54,7 @@ public class Movimentacao : MonoBehaviour
     		&& RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan",
     			RuntimeServices.Invoke(Script, "RetornaBombas", new object[0]),
     			RuntimeServices.Invoke(Script, "RetornaBombasAtivas", new object[0])))) {	
-			var posBomba = new Vector3 (0,0,0);
-    		posBomba = transform.position;
+			var posBomba = transform.position;
 
     		posBomba.x = Mathf.Round((transform.position.x +70 )/5);
     		posBomba.z = Mathf.Round((transform.position.z +45 +1.5f)/5);
@@ -66,14 +65,12 @@ public class Movimentacao : MonoBehaviour
 
     		Debug.Log("Bomba em: " + posBomba.x + " / " + posBomba.z);
 
-			GameObject Bombinha0 = null;
-
     		posBomba.x = posBomba.x*5-70;
     		posBomba.z = posBomba.z*5-45-1.5f;
     		
-    		Bombinha0 = (GameObject)Instantiate(Bomba, posBomba,transform.rotation);
-    		Bombinha0.name = "Bomba" + posBomba.x + posBomba.z;
-    		UnityRuntimeServices.Invoke(Script, "OcupaPosicao", new object[] { X1, Z1, 3, Bombinha0 }, typeof(MonoBehaviour));
+    		var Bombinha = (GameObject)Instantiate(Bomba, posBomba,transform.rotation);
+    		Bombinha.name = "Bomba" + posBomba.x + posBomba.z;
+    		UnityRuntimeServices.Invoke(Script, "OcupaPosicao", new object[] { X1, Z1, 3, Bombinha }, typeof(MonoBehaviour));
     	}
 
         float X = Mathf.Round((transform.position.x + 70)/5);
@@ -95,11 +92,9 @@ public class Movimentacao : MonoBehaviour
 
     public void OnControllerColliderHit(ControllerColliderHit quem)
     {
-    	var Colidiu = string.Empty;
-    	Colidiu = quem.gameObject.name;
+    	var Colidiu = quem.gameObject.name;
 
-		var posBonus = new Vector3 (0,0,0);
-    	posBonus = transform.position;
+		var posBonus = transform.position;
 
     	posBonus.x = Mathf.Round((transform.position.x +70 )/5);
     	posBonus.z = Mathf.Round((transform.position.z +45 +1.5f)/5);

@@ -113,8 +113,7 @@ public class BombaExplode : MonoBehaviour
 				}
 				if (RuntimeServices.EqualityOperator(RuntimeServices.Invoke(Script, @"RetornaPosicao", new object[] { posx, posz }), 3)) 
 				{
-					GameObject outraBomba = null;
-					outraBomba = ((GameObject)(UnityRuntimeServices.Invoke(Script, @"RetornaObjeto", new object[] { posx, posz }, typeof(MonoBehaviour))));
+					GameObject outraBomba = (GameObject)UnityRuntimeServices.Invoke(Script, @"RetornaObjeto", new object[] { posx, posz }, typeof(MonoBehaviour));
 					UnityRuntimeServices.Invoke(outraBomba.GetComponent(@"BombaExplode"), @"Explode", new object[0], typeof(MonoBehaviour));
 				}
 			}
@@ -178,10 +177,8 @@ public class BombaExplode : MonoBehaviour
 			Right = Forca;
 			Top = Forca;
 			Bottom = 0 - Forca;
-			float xbomba;
-			float zbomba;
-			xbomba = Mathf.Round((transform.position.x + 70) / 5);
-			zbomba = Mathf.Round(((transform.position.z + 45) + 1.5f) / 5);
+			float xbomba = Mathf.Round((transform.position.x + 70) / 5);
+			float zbomba = Mathf.Round(((transform.position.z + 45) + 1.5f) / 5);
 			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(@"Libera em : ", xbomba), @" / "), zbomba));
 			int i = 0;
 			int j = 0;

@@ -120,8 +120,7 @@ public class Matriz : MonoBehaviour
 			z += transform.position.z;
 			Vector3 pos = new Vector3(x, 0, z);
 			Quaternion rot = UnityEngine.Quaternion.identity;
-			GameObject ob = null;
-			ob = ((GameObject)(UnityEngine.Object.Instantiate(Bloco, pos, rot)));
+			GameObject ob = (GameObject)UnityEngine.Object.Instantiate(Bloco, pos, rot);
 			ob.transform.parent = transform;
 			ob.name = RuntimeServices.op_Addition(@"Obstaculo", indice);
 			OcupaPosicao(auxx, auxz, 2, ob);
@@ -193,18 +192,15 @@ public class Matriz : MonoBehaviour
 	{
 		Obstaculos--;
 		Pontos += 30;
-		Vector3 pos;
-		pos = default(UnityEngine.Vector3);
+		Vector3 pos = default(UnityEngine.Vector3);
 		pos.y = 10;
 		pos.x = X * 5 - 70;
 		pos.z = (Z * 5 - 45) - 1.5f;
-		Quaternion rot;
-		rot = UnityEngine.Quaternion.identity;
+		Quaternion rot = UnityEngine.Quaternion.identity;
 		if (Obstaculos < 30 && Obstaculos > 0) 
 		{
 			Obstaculos = 0;
-			GameObject ob = null;
-			ob = ((GameObject)(UnityEngine.Object.Instantiate(BonusQ, pos, rot)));
+			GameObject ob = (GameObject)UnityEngine.Object.Instantiate(BonusQ, pos, rot);
 			ob.name = @"BonusQ";
 			OcupaPosicao(X, Z, 7, ob);
 		}
@@ -273,8 +269,7 @@ public class Matriz : MonoBehaviour
 			Minutos--;
 			Segundos = 60;
 		}
-		string SegSTR = string.Empty;
-		SegSTR = RuntimeServices.op_Addition(string.Empty, Mathf.Round(Segundos));
+		string SegSTR = RuntimeServices.op_Addition(string.Empty, Mathf.Round(Segundos));
 		if (!(Segundos >= 10)) 
 		{
 			SegSTR = RuntimeServices.op_Addition(@"0", Mathf.Round(Segundos));
