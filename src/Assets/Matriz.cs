@@ -44,15 +44,15 @@ public class Matriz : MonoBehaviour
 		Largura = 29;
 		Altura = 19;
 		Quantidade = 160;
-		MaxWidth = 29;
+		MaxWidth = Largura;
 		MinWidth = -14;
-		MaxHeight = 19;
+		MaxHeight = Altura;
 		MinHeight = -8;
 		Vidas = 1;
 		Bomba = 2;
 		Forca = 2;
 		Items = 10;
-		Obstaculos = 160;
+		Obstaculos = Quantidade;
 		Minutos = 3;
 	}
 	
