@@ -64,12 +64,9 @@ public class Matriz : MonoBehaviour
 		texto_tempo = GameObject.Find(@"texto_tempo");
 		c = new int[Largura * Altura];
 		Objetos = new GameObject[Largura * Altura];
-		int coluna = 0;
-		int linha = 0;
-		for (coluna = 0; coluna < Largura; ++coluna) 
+		for (int coluna = 0; coluna < Largura; ++coluna) 
 		{
-			linha = 0;
-			for (; linha < Altura; ++linha) 
+			for (int linha = 0; linha < Altura; ++linha) 
 			{
 				c[coluna * Altura + linha] = 0;
 			}
@@ -99,10 +96,9 @@ public class Matriz : MonoBehaviour
 
 	public virtual void CriaObstaculo()
 	{
-		int indice;
 		int auxx = 0;
 		int auxz = 0;
-		for (indice = 0; indice <= Quantidade;++indice) 
+		for (int indice = 0; indice <= Quantidade;++indice) 
 		{
 			float x = Mathf.Floor(UnityEngine.Random.value * MaxWidth);
 			float z = Mathf.Floor(UnityEngine.Random.value * MaxHeight);
